@@ -36,6 +36,15 @@ public class TutorialScript : MonoBehaviour {
 		this.page3.SetActive (false);
 		this.page4.SetActive (false);
 		this.page5.SetActive (false);
+
+		Transform buttons = GameObject.Find ("Canvas/PanelButtons").transform;
+		btnRight = buttons.Find ("ButtonRight").GetComponent<Image> ();
+		btnLeft = buttons.Find ("ButtonLeft").GetComponent<Image> ();
+		btnJump = buttons.Find ("ButtonJump").GetComponent<Image> ();
+		btnAttack1 = buttons.Find ("ButtonAttack1").GetComponent<Image> ();
+		btnAttack2 = buttons.Find ("ButtonAttack2").GetComponent<Image> ();
+		btnAttack3 = buttons.Find ("ButtonAttack3").GetComponent<Image> ();
+		btnAttack4 = buttons.Find ("ButtonAttack4").GetComponent<Image> ();
 	}
 
 	void Update () {
@@ -129,6 +138,7 @@ public class TutorialScript : MonoBehaviour {
 	/// </summary>
 	public void Display() {
 		GetComponent<Animator> ().SetTrigger ("show");
+		StartCoroutine (ShowInstructions ());
 	}
 
 	public void HideAndResume() {
