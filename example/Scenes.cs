@@ -220,7 +220,7 @@ public static class Scenes {
 		Coin("Gem", 20, true);
 		Pickup<HamburgerScript>("Hamburger", 14);
 		Pickup<RacketBonusScript>("RacketBonus", 16);
-		GameObject crate = Make("Crate", null, 4, 0.5f, "SkrzyniaBeczka");
+		GameObject crate = Make("Crate", null, -2.5f, 0.5f, "SkrzyniaBeczka");
 		Body(crate);
 		Box(crate, 1, 1);
 		crate.AddComponent<Animator>();
