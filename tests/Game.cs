@@ -12,8 +12,11 @@ using Xunit;
 static class Game {
 	static StringWriter output;
 
-	/// <summary>A new launch: the menu with these prefs, then the given scene (0 the menu, 2 scene1).</summary>
-	public static void Launch(int scene = 0, params (string key, int value)[] prefs) {
+	/// <summary>
+	/// A new launch: the menu with these prefs, then the given scene (0 the menu, 2 scene1); returns
+	/// what it printed.
+	/// </summary>
+	public static string[] Launch(int scene = 0, params (string key, int value)[] prefs) {
 		Engine.Reset();
 		typeof(PersistentScript).GetField("created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		AdNetwork.offline = false;
@@ -28,7 +31,7 @@ static class Game {
 			Engine.LoadScene(scene);
 			Engine.Frame();
 		}
-		Printed();
+		return Printed();
 	}
 
 	/// <summary>The lines printed since the last call.</summary>
