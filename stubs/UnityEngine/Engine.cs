@@ -104,6 +104,7 @@ namespace UnityEngine {
 			GameObject source = Owner(original);
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = Copy(source, position - source.transform.position, map);
+			copy.name += "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (Component c in map.Values.OfType<Component>().Where(c => !(c is Transform)))
