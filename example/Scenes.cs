@@ -117,6 +117,8 @@ public static class Scenes {
 	}
 
 	static void Level() {
+		// Made before the camera, so that its Update measures the offset before the camera moves.
+		GameObject looper = Make("CloudLooper", null, -12, 32);
 		GameObject camObject = Make("Main Camera", null, 0, 2, "MainCamera");
 		Camera cam = camObject.AddComponent<Camera>();
 		camObject.AddComponent<AudioSource>();
@@ -286,7 +288,6 @@ public static class Scenes {
 			move.playerControl = player;
 			move.minusPlayerSpeed = true;
 		}
-		GameObject looper = Make("CloudLooper", null, -12, 32);
 		Box(looper, 1, 4, true);
 		looper.AddComponent<CloudLooper>();
 		looper.AddComponent<FollowCamera>();
