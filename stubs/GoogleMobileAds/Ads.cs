@@ -25,9 +25,7 @@ namespace GoogleMobileAds.Api {
 
 	public enum AdPosition { Top }
 
-	public class AdFailedToLoadEventArgs : EventArgs {
-		public string Message;
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class BannerView {
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -36,7 +34,7 @@ namespace GoogleMobileAds.Api {
 		public void LoadAd(AdRequest request) {
 			Engine.Print("ad: banner requested");
 			if (AdNetwork.offline && OnAdFailedToLoad != null)
-				OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "offline" });
+				OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
 		}
 		public void Show() { Engine.Print("ad: banner shown"); }
 		public void Hide() { Engine.Print("ad: banner hidden"); }
@@ -53,7 +51,7 @@ namespace GoogleMobileAds.Api {
 			Engine.Print("ad: interstitial requested");
 			loaded = !AdNetwork.offline;
 			if (!loaded && OnAdFailedToLoad != null)
-				OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "offline" });
+				OnAdFailedToLoad(this, new AdFailedToLoadEventArgs());
 		}
 		public bool IsLoaded() { return loaded; }
 		public void Show() {

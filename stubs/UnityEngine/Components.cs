@@ -129,7 +129,6 @@ namespace UnityEngine {
 	/// <summary>An orthographic camera whose view is centred on its position.</summary>
 	public class Camera : Behaviour {
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 
 		Vector3 View() {
 			return new Vector3(2 * orthographicSize * Screen.width / Screen.height, 2 * orthographicSize, 1);

@@ -21,8 +21,8 @@ namespace UnityEngine {
 		/// <summary>The file PlayerPrefs are saved to and read from; none keeps them in memory.</summary>
 		public static string prefsFile;
 		public static bool quit;
-		public static int frame { get; private set; }
-		public static double time { get { return frame * (double)Step; } }
+		static int frame;
+		static double time { get { return frame * (double)Step; } }
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static int loadedLevel = -1;

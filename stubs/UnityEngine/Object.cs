@@ -69,7 +69,6 @@ namespace UnityEngine {
 				.Select(t => t.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		/// <summary>Calls the named method on every MonoBehaviour of this object that has it.</summary>

@@ -12,7 +12,6 @@ namespace UnityEngine {
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3 {
@@ -35,7 +34,6 @@ namespace UnityEngine {
 			velocity = (next - current) / Time.deltaTime;
 			return next;
 		}
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Quaternion {
@@ -64,7 +62,6 @@ namespace UnityEngine {
 		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color green { get { return new Color(0, 1, 0, 1); } }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
-		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
 	}
 
 	public struct Bounds {
@@ -96,7 +93,7 @@ namespace UnityEngine {
 		public static implicit operator LayerMask(int mask) { return new LayerMask { value = mask }; }
 	}
 
-	public enum KeyCode { None, Space, B, C, R, V, X, Z, Escape, RightArrow, LeftArrow, UpArrow }
+	public enum KeyCode { Space, B, C, R, V, X, Z, Escape, RightArrow, LeftArrow, UpArrow }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum ForceMode2D { Force, Impulse }
 }
