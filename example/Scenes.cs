@@ -213,7 +213,7 @@ public static class Scenes {
 		Box(bomb, 0.3f, 0.3f);
 		player.bombPrefab = Engine.Prefab(Body(bomb));
 
-		// Pickups and the crate that drops one of them.
+		// Pickups and the crates that drop them: a hamburger, a rocket, a gem.
 		GameObject coinPrefab = Coin("Coin", 0, false), gemPrefab = Coin("Gem", 0, true);
 		Engine.Prefab(coinPrefab);
 		Engine.Prefab(gemPrefab);
@@ -222,17 +222,25 @@ public static class Scenes {
 		Coin("Gem", 20, true);
 		Pickup<HamburgerScript>("Hamburger", 14);
 		Pickup<RacketBonusScript>("RacketBonus", 16);
-		GameObject crate = Make("Crate", null, -2.5f, 0.5f, "SkrzyniaBeczka");
-		Body(crate);
-		Box(crate, 1, 1);
-		crate.AddComponent<Animator>();
-		SkrzyniaScript skrzynia = crate.AddComponent<SkrzyniaScript>();
-		skrzynia.cam = cam;
-		skrzynia.hamburgerPrefab = Engine.Prefab(Pickup<HamburgerScript>("Hamburger", 0));
-		skrzynia.playerRacketPrefab = Engine.Prefab(Pickup<RacketBonusScript>("RacketBonus", 0));
-		skrzynia.klejnotPrefab = gemPrefab;
+		GameObject hamburgerPrefab = Engine.Prefab(Pickup<HamburgerScript>("Hamburger", 0));
+		GameObject racketBonusPrefab = Engine.Prefab(Pickup<RacketBonusScript>("RacketBonus", 0));
+		foreach (var (name, x, hamburger, racket, klejnot) in new[] {
+			("Crate", -2.5f, true, false, false), ("RocketCrate", -6, false, true, false), ("GemCrate", -7.5f, false, false, true) }) {
+			GameObject crate = Make(name, null, x, 0.5f, "SkrzyniaBeczka");
+			Body(crate);
+			Box(crate, 1, 1);
+			crate.AddComponent<Animator>();
+			SkrzyniaScript skrzynia = crate.AddComponent<SkrzyniaScript>();
+			skrzynia.cam = cam;
+			skrzynia.hamburgerPrefab = hamburgerPrefab;
+			skrzynia.playerRacketPrefab = racketBonusPrefab;
+			skrzynia.klejnotPrefab = gemPrefab;
+			skrzynia.hasHamburger = hamburger;
+			skrzynia.hasRacket = racket;
+			skrzynia.hasKlejnot = klejnot;
+		}
 
-		// The enemies: every kind, a giant, a shooter, and a stopped one that a trigger wakes.
+		// The enemies: every kind, a giant, a shooter; all but the first stopped till a trigger wakes them.
 		GameObject barPrefab = Make("EnemyBar");
 		barPrefab.AddComponent<Animator>();
 		barPrefab.AddComponent<SpriteRenderer>();
@@ -260,7 +268,7 @@ public static class Scenes {
 		Engine.Prefab(enemyRocket);
 		GameObject wake = Make("Trigger", null, 30, 1);
 		Box(wake, 1, 4, true);
-		wake.AddComponent<TriggerPowiadamiacz>().enemiesToNotify = new[] { black.gameObject };
+		wake.AddComponent<TriggerPowiadamiacz>().enemiesToNotify = Object.FindObjectsOfType<EnemyControl>().Where(e => e.stopped).Select(e => e.gameObject).ToArray();
 
 		// The finish: the zone that appears with the key, the cage and the friend in it.
 		GameObject klatka = Make("Klatka", null, 52, 1);

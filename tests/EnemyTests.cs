@@ -150,13 +150,9 @@ public class EnemyTests {
 		Engine.Run(20);
 		Assert.True(crate.gameObject);
 
-		foreach (var (racket, klejnot, drop) in new[] { (true, true, "RacketBonus(Clone)"), (false, true, "Gem(Clone)") }) {
-			Game.Launch(2);
-			crate = Game.Get<SkrzyniaScript>("Crate");
-			crate.hasHamburger = false;
-			crate.hasRacket = racket;
-			crate.hasKlejnot = klejnot;
-			crate.transform.position = new Vector3(-2.5f, 8, 0);
+		foreach (var (name, drop) in new[] { ("RocketCrate", "RacketBonus(Clone)"), ("GemCrate", "Gem(Clone)") }) {
+			crate = Game.Get<SkrzyniaScript>(name);
+			crate.transform.position = new Vector3(crate.transform.position.x, 8, 0);
 			Engine.Frame();
 			crate.Strike(4);
 			Assert.NotNull(GameObject.Find(drop));

@@ -333,6 +333,8 @@ namespace UnityEngine {
 			} else {
 				body.position += new Vector2(0, dy);
 				body.velocity.y = 0;
+				if (dy > 0)
+					body.velocity.x = 0;
 			}
 		}
 
