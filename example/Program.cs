@@ -1,11 +1,13 @@
 // The example host: does Unity's part for the scripts. It registers the scenes, starts the menu and
 // plays from typed commands, one a line, printing after each what a player would see:
 //   press KEY | release KEY | key KEY   a KeyCode name (Space, Z, Escape...) or right/left/up
-//   click PATH METHOD [ARG]             a button's OnClick: METHOD(ARG) sent to the object at PATH
+//   click PATH METHOD [ARG]             a button's OnClick: METHOD(ARG) sent to the object at PATH, or the
+//                                       nearest above it with METHOD; a switched-off button takes no tap
 //   wait [N]                            run N frames of 0.02 s (one by default)
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -51,10 +53,18 @@ public static class Program {
 					Console.WriteLine("nothing at " + words[1]);
 					return;
 				}
+				Button button = target.GetComponent<Button>();
+				if (button != null && (!button.interactable || !button.enabled)) {
+					Console.WriteLine(words[1] + " takes no tap");
+					return;
+				}
+				// As a button's OnClick calls its panel's script: the nearest object up from PATH with METHOD.
+				MethodInfo[] methods;
+				while ((methods = Methods(target, words[2])).Length == 0 && target.transform.parent != null)
+					target = target.transform.parent.gameObject;
 				object arg = null;
 				if (words.Length > 3) {
-					Type type = target.GetComponents<MonoBehaviour>().Select(m => m.GetType().GetMethod(words[2]))
-						.Where(m => m != null && m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault();
+					Type type = methods.Where(m => m.GetParameters().Length == 1).Select(m => m.GetParameters()[0].ParameterType).FirstOrDefault();
 					arg = Convert.ChangeType(words[3], type ?? typeof(string), CultureInfo.InvariantCulture);
 				}
 				target.SendMessage(words[2], arg);
@@ -81,13 +91,17 @@ public static class Program {
 		PlayerControl p = cam.player.GetComponent<PlayerControl>();
 		int enemies = Object.FindObjectsOfType<EnemyControl>().Count(e => e.gameObject.layer != LayerMask.NameToLayer("ignoreOthers"));
 		return scene + ": x " + p.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture) + ", strikes " + p.getStrikesCount()
-			+ ", coins " + p.getCoins() + ", rockets " + p.getRockets() + ", bombs " + Count(p.bombsText)
+			+ ", coins " + p.getCoins() + ", rockets " + Count(p.racketsText) + ", bombs " + Count(p.bombsText)
 			+ ", lives " + Count(p.extraLivesText).TrimStart('x') + ", enemies " + enemies + ", key " + (p.keyImage.enabled ? "yes" : "no")
 			+ ", paused " + (cam.isGamePaused() ? "yes" : "no")
 			+ ", panel:" + Shown("PausePanel", "GameoverPanel", "LevelCompletePanel", "ShopPanel", "TutorialPanel");
 	}
 
-	static string Count(Text text) { return text.enabled ? text.text : "0"; }
+	static MethodInfo[] Methods(GameObject g, string name) {
+		return g.GetComponents<MonoBehaviour>().SelectMany(m => m.GetType().GetMethods()).Where(m => m.Name == name).ToArray();
+	}
+
+	static string Count(Text text) { return text.enabled && text.gameObject.activeInHierarchy ? text.text : "0"; }
 
 	/// <summary>The panels under the canvas whose last animator trigger was "show".</summary>
 	static string Shown(params string[] panels) {

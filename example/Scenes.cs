@@ -97,7 +97,7 @@ public static class Scenes {
 		LevelsPanelScript levelsScript = levels.AddComponent<LevelsPanelScript>();
 		levelsScript.panelsContainer = Panel("Container", levels.transform).GetComponent<RectTransform>();
 		menu.levelsPanel = levels.GetComponent<RectTransform>();
-		menu.levelButtons = Enumerable.Range(1, CameraScript.LEVELS_COUNT).Select(i => Press("Level" + i, levelsScript.panelsContainer)).ToArray();
+		menu.levelButtons = Enumerable.Range(1, CameraScript.LEVELS_COUNT).Select(i => Press("Level" + i, menuObject.transform)).ToArray();
 		menu.levelUnlocked = Named<Sprite>("levelUnlocked");
 		menu.levelLocked = Named<Sprite>("levelLocked");
 		GameObject exit = Panel("ExitPanel", canvas), rate = Panel("RatePanel", canvas);
