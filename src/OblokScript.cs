@@ -29,15 +29,14 @@ public class OblokScript : MonoBehaviour {
 			// Snaps the player to this object's x while keeping the player's height.
 			other.transform.position = new Vector2(this.transform.position.x, other.transform.position.y);
 			PlayerControl playerControl = other.GetComponent<PlayerControl>();
-			// Turns the player towards klatka when facing left, and towards this object when
-			// facing right.
+			// Turns the player towards klatka.
 			if(playerControl.isFlippedLeft()) {
 				if(other.transform.position.x < klatka.position.x) {
 					playerControl.Flip();
 				}
 			} else 
 			if(!playerControl.isFlippedLeft()) {
-				if(other.transform.position.x > this.transform.position.x) {
+				if(other.transform.position.x > klatka.position.x) {
 					playerControl.Flip();
 				}
 			}

@@ -48,7 +48,7 @@ public class PlayerController : MonoBehaviour
 			this.animator.SetBool ("shouldRun", true);
 			// Animation rate follows speed: at a speed of 6 it plays twice as fast.
 			this.animator.speed = currentSpeed / 3;
-		} else {
+		} else if (!mRunLeft) {
 			this.animator.SetBool ("shouldRun", false);
 		}
 		if (mJump) {
@@ -82,8 +82,8 @@ public class PlayerController : MonoBehaviour
 
 	void OnTriggerExit2D(Collider2D other) {
 		if (other.gameObject.tag == "Enemy") {
-			inTrigger = false;
 			enemies.Remove (other.attachedRigidbody);
+			inTrigger = enemies.Count > 0;
 		}
 	}
 

@@ -62,7 +62,7 @@ public class PlayerTestScript: MonoBehaviour
 
 	void FixedUpdate() {
 		//if boy falls, stop his memovent
-		if (this.transform.rotation.eulerAngles.z > 30) {
+		if (this.transform.rotation.eulerAngles.z > 30 && this.transform.rotation.eulerAngles.z < 330) {
 			// Zeroing velocity and sleeping freeze the hero once it tilts past 30 degrees; Jump
 			// and SetRunLeft wake it again.
 			this.body.velocity = new Vector3(0, 0, 0);
@@ -79,8 +79,8 @@ public class PlayerTestScript: MonoBehaviour
 
 	void OnTriggerExit2D(Collider2D other) {
 		if (other.gameObject.tag == "Enemy") {
-			inTrigger = false;
 			enemies.Remove (other.attachedRigidbody);
+			inTrigger = enemies.Count > 0;
 		}
 	}
 

@@ -42,7 +42,7 @@ public class SprinterRywalMovement : MonoBehaviour {
 
 	void FixedUpdate(){
 		// Tipped past 30 degrees the body is stopped and put to sleep; Jump wakes it again.
-		if (transform.rotation.eulerAngles.z > 30) {
+		if (transform.rotation.eulerAngles.z > 30 && transform.rotation.eulerAngles.z < 330) {
 			body.velocity = new Vector3 (0, 0, 0);
 			body.Sleep ();
 		}
@@ -58,9 +58,8 @@ public class SprinterRywalMovement : MonoBehaviour {
 
 	void OnTriggerExit2D(Collider2D other) {
 		if (other.gameObject.tag == "Enemy") {
-			// One exit clears the flag even if other enemies are still listed.
-			inTrigger = false;
 			enemies.Remove (other.attachedRigidbody);
+			inTrigger = enemies.Count > 0;
 		}
 	}
 

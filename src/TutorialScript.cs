@@ -14,6 +14,7 @@ public class TutorialScript : MonoBehaviour {
 	public Transform prevButton, nextButton;
 	private const int PAGES = 5;
 	private int currentPage;
+	private Color nextColor;
 
 	private Image btnRight;
 	private Image btnLeft;
@@ -31,6 +32,7 @@ public class TutorialScript : MonoBehaviour {
 	void Start () {
 		currentPage = 1;
 		prevButton.gameObject.SetActive (false);
+		nextColor = nextButton.GetComponent<Image> ().color;
 		this.page1.SetActive (true);
 		this.page2.SetActive (false);
 		this.page3.SetActive (false);
@@ -87,7 +89,7 @@ public class TutorialScript : MonoBehaviour {
 
 	private void goToPage(int page) {
 		// Each case turns exactly one page on; only page 5 turns the Next button green and labels
-		// it START!.
+		// it START!, and page 4, the way back, gives it its own colour again.
 		switch (currentPage) {
 			case 1:
 				this.page1.SetActive (true);
@@ -119,6 +121,7 @@ public class TutorialScript : MonoBehaviour {
 				this.page3.SetActive (false);
 				this.page4.SetActive (true);
 				this.page5.SetActive (false);
+				nextButton.GetComponent<Image> ().color = nextColor;
 				nextButton.GetComponentInChildren<Text>().text = "NEXT";
 				break;
 			case 5:

@@ -39,11 +39,7 @@ public class BackdropTests {
 		reach.isTrigger = true;
 		PlayerController controller = hero.AddComponent<PlayerController>();
 		controller.minRunSpeed = 1;
-		GameObject enemy = new GameObject("Rival") { tag = "Enemy" };
-		enemy.transform.position = new Vector3(0.5f, 10, 0);
-		Rigidbody2D enemyBody = enemy.AddComponent<Rigidbody2D>();
-		enemyBody.isKinematic = true;
-		enemy.AddComponent<BoxCollider2D>();
+		Rigidbody2D enemyBody = Enemy(hero), leaving = Enemy(hero);
 		Engine.Run(2);
 
 		controller.SetRunRight(true);
@@ -59,7 +55,11 @@ public class BackdropTests {
 		x = hero.transform.position.x;
 		Engine.Frame();
 		Assert.Equal(-0.02f, hero.transform.position.x - x, 3);
+		Assert.True(hero.GetComponent<Animator>().GetBool("shouldRun"));
 		controller.SetRunLeft(false);
+		// One of two enemies leaves the reach; the attack still pushes the one that stays.
+		leaving.transform.position = new Vector3(0, 40, 0);
+		Engine.Frame();
 		controller.Attack1();
 		Assert.Equal(5, enemyBody.velocity.x);
 		controller.Jump();
@@ -74,10 +74,31 @@ public class BackdropTests {
 		Assert.Equal(0.1f, sprinter.transform.position.x - x, 3);
 		Frozen(sprinter, sprinter.Jump);
 		PlayerTestScript testHero = Runner<PlayerTestScript>();
+		testHero.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+		Rigidbody2D stays = Enemy(testHero.gameObject);
+		leaving = Enemy(testHero.gameObject);
+		Engine.Frame();
+		leaving.transform.position = new Vector3(0, 40, 0);
+		Engine.Frame();
+		testHero.Attack1();
+		Assert.Equal(5, stays.velocity.x);
+		// A slight tilt the other way is no fall.
+		testHero.transform.rotation = new Quaternion(0, 0, -0.0436f, 0.999f);
+		Engine.Frame();
+		Assert.False(testHero.GetComponent<Rigidbody2D>().IsSleeping());
 		Frozen(testHero, testHero.Jump);
 
 		Game.Do("key Escape");
 		Assert.Equal("menu", Application.loadedLevelName);
+	}
+
+	static Rigidbody2D Enemy(GameObject near) {
+		GameObject enemy = new GameObject("Rival") { tag = "Enemy" };
+		enemy.transform.position = near.transform.position + new Vector3(0.5f, 0, 0);
+		Rigidbody2D body = enemy.AddComponent<Rigidbody2D>();
+		body.isKinematic = true;
+		enemy.AddComponent<BoxCollider2D>();
+		return body;
 	}
 
 	static T Runner<T>() where T : MonoBehaviour {
