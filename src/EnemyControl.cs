@@ -116,7 +116,7 @@ public class EnemyControl : MonoBehaviour
 
         Vector3 position = transform.position;
         position.y += 1.12f;
-        pasek = (GameObject)Instantiate (pasekPrefab, position, Quaternion.identity);
+        pasek = Instantiate (pasekPrefab, position, Quaternion.identity);
         pasek.GetComponent<SpriteRenderer> ().color = new Color(0, 0.43f, 0.07f);
     }
 
@@ -408,7 +408,7 @@ public class EnemyControl : MonoBehaviour
     public void FinishAttack5() {
         Vector3 position = transform.position;
         position.x += mFlipState * 0.4f;
-        Rigidbody2D rocket = (Rigidbody2D)Instantiate (racketPrefab, position, transform.rotation);
+        Rigidbody2D rocket = Instantiate (racketPrefab, position, transform.rotation);
 
         rocket.AddForce (new Vector2 (mFlipState * 200, 0));
     }
@@ -438,9 +438,9 @@ public class EnemyControl : MonoBehaviour
         mStrikeCounter += force;
         // The clamp keeps the health bar trigger index from going below life0.
         if (mStrikeCounter > mLives) {
-            mStrikeCounter = (int)mLives;
+            mStrikeCounter = mLives;
         }
-        pasek.GetComponent<Animator> ().SetTrigger ("life" + (5 - (5 * mStrikeCounter / (int)mLives)));
+        pasek.GetComponent<Animator> ().SetTrigger ("life" + (5 - (5 * mStrikeCounter / mLives)));
 
         if (mStrikeCounter < mLives) {
             animator.SetTrigger ("hurt");

@@ -676,7 +676,7 @@ public class PlayerControl : MonoBehaviour {
 		//Check in three areas
 		for (int i = 0; i < 3; i++) {
 			pos.y = 	mCollider.bounds.min.y + offset ;
-			bool foundGround =(bool) Physics2D.Raycast (pos,Vector3.down,length,layerMaskForGrounded.value);
+			bool foundGround = Physics2D.Raycast (pos,Vector3.down,length,layerMaskForGrounded.value);
 			pos.x += mSize.x / 2 + offset;
 
 			if (foundGround) {
