@@ -462,8 +462,7 @@ public class EnemyControl : MonoBehaviour
 
         // Only the last enemy to die drops the key.
         if (allEnemies.Count == 0) {
-            Vector3 v = transform.position;
-            GameObject key = (GameObject)Instantiate (keyPrefab, v, Quaternion.identity);
+            Instantiate (keyPrefab, transform.position, Quaternion.identity);
         }
 
         // The corpse moves to a layer that no longer blocks others.

@@ -72,21 +72,15 @@ public class SkrzyniaScript : Przedmiot {
 	}
 
 	private void showHamburger() {
-		Vector3 hamburgerPos = transform.position;
-
-		GameObject hamburgerClone = Instantiate (hamburgerPrefab, hamburgerPos, Quaternion.identity);
+		Instantiate (hamburgerPrefab, transform.position, Quaternion.identity);
 	}
 
 	private void showRacket() {
-		Vector3 racketPos = transform.position;
-
-		GameObject racketClone = Instantiate (playerRacketPrefab, racketPos, Quaternion.identity);
+		Instantiate (playerRacketPrefab, transform.position, Quaternion.identity);
 	}
 
 	private void showKlejnot() {
-		Vector3 klejnotPos = transform.position;
-
-		GameObject klejnotClone = Instantiate (klejnotPrefab, klejnotPos, Quaternion.identity);
+		Instantiate (klejnotPrefab, transform.position, Quaternion.identity);
 	}
 
 }

@@ -15,12 +15,12 @@ public class SkyMover : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		GameObject tmp = GameObject.FindGameObjectWithTag ("Player");
-		if (tmp == null) {
+		GameObject playerObject = GameObject.FindGameObjectWithTag ("Player");
+		if (playerObject == null) {
 			Debug.LogError ("Couldn't find GameObect with tag 'Player' ");
 			return;
 		}
-		player = tmp.GetComponent<Rigidbody2D> ();
+		player = playerObject.GetComponent<Rigidbody2D> ();
 
 		cameraScript = GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<CameraScript> ();
 	}
