@@ -147,7 +147,7 @@ public class PlayerControl : MonoBehaviour {
 		if (mCollisionCounter <= 0) {
 			speedPom = runSpeed*10/14;
 		}
-		else{ speedPom = 7.5f;	//else use base speed
+		else{ speedPom = runSpeed;	//else use base speed
 		}
 
 		// Moves by setting position directly instead of velocity, so horizontal speed ignores
